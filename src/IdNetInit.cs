@@ -17,15 +17,13 @@ public class IdNetInit : MonoBehaviour {
 
         fsc = GameObject.Find("Fullscreen");
 
-        // The label shows the opposite of the current mode, while ChangeFullscreen labels the new
-        // mode, so the wording flips meaning after the first toggle.
         if(fscreen)
         {
-            fsc.GetComponent<Text>().text = "fulscreen: off";
+            fsc.GetComponent<Text>().text = "fulscreen: on";
         }
         if(!fscreen)
         {
-            fsc.GetComponent<Text>().text = "fulscreen: on";
+            fsc.GetComponent<Text>().text = "fulscreen: off";
         }
 
         if(Idnet.User.LoggedIn())

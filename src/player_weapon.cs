@@ -177,7 +177,7 @@ public class player_weapon : MonoBehaviour {
 			}
 			else
 			{
-				_clipAmmo = _ammo; 
+				_clipAmmo += _ammo;
 				_ammo = 0;
 			}
 			_isReloading = false;
