@@ -595,6 +595,8 @@ public class player_controller : MonoBehaviour {
 			if(_weapon.name == WeaponType)
 			{
 				OpenedWeapons[_currentWeapon].SetActive(false);
+				_currentWeapon = OpenedWeapons.IndexOf(_weapon);
+				_tempAnim = _weapon.GetComponent<Animation>();
 				_weapon.SetActive(true);
 				_weapon.GetComponent<Animation>().Play("draw");
 				break;
