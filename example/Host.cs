@@ -82,13 +82,13 @@ public class Host {
 		return text.color.a > 0;
 	}
 
-	static IEnumerable<Text> Texts() { return Engine.Active().Select(o => o.GetComponent<Text>()).Where(t => t != null && OnScreen(t)); }
+	static IEnumerable<Text> Texts() { return Engine.Active().Select(o => o.GetComponent<Text>()).Where(t => t != null); }
 
 	static string Line(Text text) { return text.gameObject.name + ": " + text.text.Replace("\n", " / "); }
 
 	/// <summary>Prints each on-screen text that changed since it was last printed.</summary>
 	void PrintChanges() {
-		foreach (Text text in Texts()) {
+		foreach (Text text in Texts().Where(OnScreen)) {
 			shown.TryGetValue(text, out string last);
 			if ((last ?? "") == text.text) continue;
 			shown[text] = text.text;
