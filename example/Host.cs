@@ -215,9 +215,7 @@ public class Host {
 	}
 
 	static GameObject Enemy(GameObject enemy, Vector3 position, int health, bool boss, float radius) {
-		enemy.tag = "Enemy";
-		enemy.transform.position = position;
-		enemy.AddComponent<SphereCollider>().radius = radius;
+		Target(enemy, "Enemy", position, radius);
 		object_enemy script = enemy.AddComponent<object_enemy>();
 		script.Health = health;
 		script.Boss = boss;
@@ -226,8 +224,8 @@ public class Host {
 		return enemy;
 	}
 
-	static GameObject Target(string name, string tag, Vector3 position, float radius) {
-		GameObject target = Make(name, null);
+	/// <summary>Tags and places an object with a sphere collider that shots can hit.</summary>
+	static GameObject Target(GameObject target, string tag, Vector3 position, float radius) {
 		target.tag = tag;
 		target.transform.position = position;
 		target.AddComponent<SphereCollider>().radius = radius;
@@ -295,7 +293,7 @@ public class Host {
 		spawner.secondBoss = Enemy(Prefab("QueenSpider"), Vector3.zero, 1000, true, 1.5f);
 		pc.BossSpawner = spawner.gameObject;
 		for (int i = 1; i <= 100; i++) Enemy(Make("Enemy" + i, null), new Vector3(0, 0, 8 + 3 * i), 100, false, 0.5f);
-		Target("Crate", "Untagged", new Vector3(0, 0, 350), 1);
-		Target("Terrain", "Terrain", new Vector3(0, 0, 400), 20);
+		Target(Make("Crate", null), "Untagged", new Vector3(0, 0, 350), 1);
+		Target(Make("Terrain", null), "Terrain", new Vector3(0, 0, 400), 20);
 	}
 }
