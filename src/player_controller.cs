@@ -50,7 +50,7 @@ public class player_controller : MonoBehaviour {
 	//campaign
 	public int missions;
 	public int missionsTotal = 4;
-	public int time;
+	public float time;
 	public bool firstBoss;
 	public bool secBoss;
 	public GameObject BossSpawner;
@@ -237,9 +237,9 @@ public class player_controller : MonoBehaviour {
 				{
 					if(!paused)
 					{
-						// This counts frames, not seconds. The pause check matters because Update
-						// still runs when timeScale is 0.
-						time--;
+						// Counts twentieths of a second of game time, so it keeps pace at any frame
+						// rate.
+						time -= Time.deltaTime * 20;
 					}
 					
 					if(time <= 0)
@@ -366,8 +366,8 @@ public class player_controller : MonoBehaviour {
 			{
 				if(missions == 0)
 				{
-					// Shown as frames divided by 20, so time 1200 reads "Survive for 60 seconds".
-					scoreText.text = "Survive for " + time/20 + " seconds";
+					// Shown in whole seconds, so time 1200 reads "Survive for 60 seconds".
+					scoreText.text = "Survive for " + (int)time/20 + " seconds";
 
 				}
 				if(missions == 2)
