@@ -23,7 +23,7 @@ public class GameJobs : Play {
 	static bool Active(string name) { return GameObject.Find(name) != null; }
 
 	[Fact]
-	public void J12_ScenesLoadByNameAndIndexWithTimeScaleBackToOne() {
+	public void ScenesLoadByNameAndIndexWithTimeScaleBackToOne() {
 		StartIn("Survival");
 		Assert.Equal(4, Application.loadedLevel);
 		Run("press P", "click Menu", "frames 1");
@@ -42,7 +42,7 @@ public class GameJobs : Play {
 	}
 
 	[Fact]
-	public void J13_AShotDamagesTheEnemyAndRKeyReloads() {
+	public void AShotDamagesTheEnemyAndRKeyReloads() {
 		StartIn("Campaign");
 		Assert.Contains("AmmoText: Ammo: 29/240", Run("press Mouse0"));
 		Assert.Equal(50, Find<object_enemy>("Enemy1").Health);
@@ -94,7 +94,7 @@ public class GameJobs : Play {
 	}
 
 	[Fact]
-	public void J14_ScrollSwitchesAndWrapsAndTakeWeaponAddsAmmoOrTheWeapon() {
+	public void ScrollSwitchesAndWrapsAndTakeWeaponAddsAmmoOrTheWeapon() {
 		StartIn("Campaign");
 		Run(WeaponCheat);
 		Run("scroll 1");
@@ -120,7 +120,7 @@ public class GameJobs : Play {
 	}
 
 	[Fact]
-	public void J15_HealthMessagesTheBarAndTheHeartAndNoneWhilePaused() {
+	public void HealthMessagesTheBarAndTheHeartAndNoneWhilePaused() {
 		StartIn("Campaign");
 		Run("send Player TakeDamage 80", "frames 1");
 		Assert.Equal(20, Player.Health);
@@ -134,7 +134,7 @@ public class GameJobs : Play {
 	}
 
 	[Fact]
-	public void J16_EnemiesChaseAndHitThePlayerAndShotsKillThem() {
+	public void EnemiesChaseAndHitThePlayerAndShotsKillThem() {
 		StartIn("Survival");
 		Run("frames 150");
 		Assert.Equal(95, Player.Health);
@@ -145,7 +145,7 @@ public class GameJobs : Play {
 	}
 
 	[Fact]
-	public void J17_CampaignMissionsGoInOrderToTheWin() {
+	public void CampaignMissionsGoInOrderToTheWin() {
 		Environment.SetEnvironmentVariable("IDNET_NICKNAME", "ann");
 		Start();
 		Run("click LoginButton");
@@ -172,7 +172,7 @@ public class GameJobs : Play {
 	}
 
 	[Fact]
-	public void J18_SurvivalScoresAndSubmitsOnDeath() {
+	public void SurvivalScoresAndSubmitsOnDeath() {
 		Environment.SetEnvironmentVariable("IDNET_NICKNAME", "ann");
 		Start();
 		Run("click LoginButton", "click Survival", "frames 1");
@@ -186,7 +186,7 @@ public class GameJobs : Play {
 	}
 
 	[Fact]
-	public void J3_LeaderboardListsSubmittedScoresBestFirst() {
+	public void LeaderboardListsSubmittedScoresBestFirst() {
 		Environment.SetEnvironmentVariable("IDNET_NICKNAME", "ann");
 		Start();
 		Run("click LoginButton", "click Survival", "frames 1", "send Enemy1 TakeDamage 100");
@@ -203,7 +203,7 @@ public class GameJobs : Play {
 	}
 
 	[Fact]
-	public void J19_PauseSwapsCanvasesBlursFreesTheCursorAndStopsTime() {
+	public void PauseSwapsCanvasesBlursFreesTheCursorAndStopsTime() {
 		StartIn("Campaign");
 		Run("press P");
 		Assert.True(!Find<Canvas>("GUI").enabled && Find<Canvas>("MENUCanvas").enabled);
@@ -218,7 +218,7 @@ public class GameJobs : Play {
 	}
 
 	[Fact]
-	public void J20_DeathShowsItsScreenAndStopsTheSounds() {
+	public void DeathShowsItsScreenAndStopsTheSounds() {
 		StartIn("Campaign");
 		Run("press P", "click music", "click Resume", "send Player TakeDamage 80", "frames 1");
 		Assert.True(Find<AudioSource>("Music").isPlaying && Find<AudioSource>("SoundHeart").isPlaying);
@@ -233,7 +233,7 @@ public class GameJobs : Play {
 	}
 
 	[Fact]
-	public void J21_CheatsWorkOnlyWhileCIsHeld() {
+	public void CheatsWorkOnlyWhileCIsHeld() {
 		StartIn("Campaign");
 		Run("press H");
 		Assert.Equal(100, Player.Health);
@@ -246,7 +246,7 @@ public class GameJobs : Play {
 	}
 
 	[Fact]
-	public void J22_EachBossSpawnsOnceAtTheSpawner() {
+	public void EachBossSpawnsOnceAtTheSpawner() {
 		StartIn("Campaign");
 		Run(GodMode);
 		Run("frames 1198");

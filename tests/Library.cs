@@ -7,7 +7,6 @@ public class Library {
 	class Walk : State { }
 	class Jump : State { }
 
-	// J23
 	[Fact]
 	public void StateMachineNotifiesThenExitsThenEntersAndHonoursTheLock() {
 		List<string> log = new List<string>();
@@ -35,7 +34,7 @@ public class Library {
 		Assert.Contains("does not exist", Assert.Throws<Exception>(() => machine.SetState<Jump>()).Message);
 	}
 
-	// J24: the leaderboard's dates are checked in J3.
+	// The leaderboard's dates are checked in LeaderboardListsSubmittedScoresBestFirst.
 	[Fact]
 	public void UnixTimeIsCountedFromTheEpochInUtcAndShownInLocalTime() {
 		Assert.Equal(new DateTime(1970, 1, 2, 0, 0, 0, DateTimeKind.Utc).ToLocalTime(), Highscore.UnixToDateTime(86400));

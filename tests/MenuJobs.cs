@@ -7,7 +7,7 @@ public class MenuJobs : Play {
 	static readonly string[] BackToMenu = { "press P", "click Menu", "frames 1" };
 
 	[Fact]
-	public void J1_MenuStartTriesAutoLoginAndGreetsALoggedInUser() {
+	public void MenuStartTriesAutoLoginAndGreetsALoggedInUser() {
 		string printed = Start();
 		Assert.Contains("Error: Autologin failed,probably user not logged-in to https://www.id.net", printed);
 		Assert.Contains("Fullscreen: fulscreen: off", printed);
@@ -20,7 +20,7 @@ public class MenuJobs : Play {
 	}
 
 	[Fact]
-	public void J2_LoginGreetsTheUserAndWithoutOneTheButtonStays() {
+	public void LoginGreetsTheUserAndWithoutOneTheButtonStays() {
 		Start();
 		Assert.DoesNotContain("Welcome", Run("click LoginButton"));
 		Assert.True(Find<Button>("LoginButton").interactable);
@@ -30,7 +30,7 @@ public class MenuJobs : Play {
 	}
 
 	[Fact]
-	public void J4_AchievementsListsTheUsersUnlockedOnes() {
+	public void AchievementsListsTheUsersUnlockedOnes() {
 		Environment.SetEnvironmentVariable("IDNET_NICKNAME", "ann");
 		Start();
 		Run("click LoginButton");
@@ -43,7 +43,7 @@ public class MenuJobs : Play {
 	}
 
 	[Fact]
-	public void J5_QualityStepsOneLevelClampedAtBothEnds() {
+	public void QualityStepsOneLevelClampedAtBothEnds() {
 		Start();
 		Run(Repeat(3, "click QualityUp"));
 		Assert.Equal(5, QualitySettings.GetQualityLevel());
@@ -55,7 +55,7 @@ public class MenuJobs : Play {
 	}
 
 	[Fact]
-	public void J6_FullscreenLabelMatchesTheModeBeforeAndAfterToggling() {
+	public void FullscreenLabelMatchesTheModeBeforeAndAfterToggling() {
 		Assert.Contains("Fullscreen: fulscreen: off", Start());
 		Assert.Contains("Fullscreen: fulscreen: on", Run("click Fullscreen"));
 		Assert.True(Screen.fullScreen);
@@ -66,7 +66,7 @@ public class MenuJobs : Play {
 	}
 
 	[Fact]
-	public void J7_SoundAndMusicSwitchesAndTheirLabels() {
+	public void SoundAndMusicSwitchesAndTheirLabels() {
 		string printed = Start();
 		Assert.Contains("sound: SOUND: ON", printed);
 		Assert.Contains("music: MUSIC: OFF", printed);
@@ -83,7 +83,7 @@ public class MenuJobs : Play {
 	}
 
 	[Fact]
-	public void J8_Y8LogoHoversAndOpensY8WithItsFields() {
+	public void Y8LogoHoversAndOpensY8WithItsFields() {
 		Start();
 		Run("hover Y8Logo");
 		Assert.Equal(1.07f, GameObject.Find("Y8Logo").transform.localScale.x);
@@ -98,7 +98,7 @@ public class MenuJobs : Play {
 	}
 
 	[Fact]
-	public void J9_IdnetLogoHoversAndOpensIdnet() {
+	public void IdnetLogoHoversAndOpensIdnet() {
 		Start();
 		Run("hover IdnetLogo");
 		Assert.Equal(1.07f, GameObject.Find("IdnetLogo").transform.localScale.x);
@@ -109,7 +109,7 @@ public class MenuJobs : Play {
 	}
 
 	[Fact]
-	public void J10_BrandingTakesTheDomainAndOpensY8WithItsFields() {
+	public void BrandingTakesTheDomainAndOpensY8WithItsFields() {
 		Start("http://games.example.org/play/");
 		Assert.Equal("games.example.org", BrandingScript.DomainName);
 		string printed = Run("click PreLoaderLogo", "click MoreGames", "click BrandingLogo", "click IdnetLink");
@@ -131,7 +131,7 @@ public class MenuJobs : Play {
 	}
 
 	[Fact]
-	public void J11_HoverResizesTheButtonSquare() {
+	public void HoverResizesTheButtonSquare() {
 		Start();
 		Run("hover Campaign");
 		Assert.Equal(new Vector2(110, 110), Find<RectTransform>("Campaign").rect.size);
